@@ -454,7 +454,9 @@ namespace Library {
 
 				for(int r=1; r<=heights.Count; r++) {
 
-					if(IsFixed(r) != (pass == 1)) continue;
+					bool fixedRow = IsFixed(r);
+
+					if(fixedRow != (pass == 1)) continue;
 
 					Rectangle rect = new Rectangle(0, RowTop(r), ClientSize.Width, heights[r-1]);
 
@@ -463,10 +465,10 @@ namespace Library {
 					// Heading and footnote on the control colour, the selected row highlighted
 					Color fore = ForeColor;
 
-					if(IsFixed(r) || r == selectedY + HeadingSize + 1) {
+					if(fixedRow || r == selectedY + HeadingSize + 1) {
 
-						Color back = IsFixed(r) ? SystemColors.Control : SystemColors.Highlight;
-						fore = IsFixed(r) ? SystemColors.ControlText : SystemColors.HighlightText;
+						Color back = fixedRow ? SystemColors.Control : SystemColors.Highlight;
+						fore = fixedRow ? SystemColors.ControlText : SystemColors.HighlightText;
 
 						// The gradient runs from a lighter tint at the top to the full colour, opaque so
 						// that the heading hides the body scrolled under it
