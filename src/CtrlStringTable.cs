@@ -99,6 +99,7 @@ namespace Library {
 			// gradient.
 			e.Graphics.DrawPath(pen,RoundRectange);
 			pen.Dispose();
+			RoundRectange.Dispose();
 
 			// Text color
 			brush = new SolidBrush(Color.FromKnownColor(KnownColor.ControlText));

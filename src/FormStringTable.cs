@@ -302,6 +302,7 @@ namespace Library
 					MessageBoxIcon.Warning );
 			}
 
+			form.Dispose ();
 			return;
 		}
 
@@ -359,6 +360,8 @@ namespace Library
 						MessageBoxButtons.OK,
 						MessageBoxIcon.Warning );
 				}
+
+				form.Dispose ();
 			}
 
 			return;

@@ -32,6 +32,7 @@ namespace Library {
 				// copy replaces it.
 				f.Table = ((StringTable)value).Clone();
 				if(f.ShowDialog() == DialogResult.OK) value = f.Table;
+				f.Dispose();
 			}
 
 			return value;
