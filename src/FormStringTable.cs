@@ -91,10 +91,9 @@ namespace Library
 			this.GridTable.Font = new Font (
 				"Microsoft Sans Serif",
 				12F,
-				( FontStyle.Regular
-				| FontStyle.Regular ),
+				FontStyle.Regular,
 				GraphicsUnit.Point,
-				( (byte) ( 0 ) ) );
+				0 );
 			this.GridTable.FootnoteSize = 0;
 			this.GridTable.GridLines
 				= LedgerGridLines.None;
@@ -434,7 +433,7 @@ namespace Library
 			GridTable.FontName
 				= GridTable.Font.Name;
 			GridTable.FontSize
-				= (int) ( GridTable.Font.Size * 1.0F );
+				= (int) GridTable.Font.Size;
 			GridTable.FontBold = false;
 			GridTable.FontItalic = false;
 			GridTable.FontUnder = false;
@@ -454,9 +453,9 @@ namespace Library
 
 			// Each column gets its auto width plus one base font size of padding.
 			GridTable.XSize ( 1, GridTable.XAuto ( 1 )
-				+ (int) ( GridTable.Font.Size * 1.0F ) );
+				+ (int) GridTable.Font.Size );
 			GridTable.XSize ( 2, GridTable.XAuto ( 2 )
-				+ (int) ( GridTable.Font.Size * 1.0F ) );
+				+ (int) GridTable.Font.Size );
 
 			// SelectedY holds a table index, or -1, which DoEdit and DoDelete read back.
 			// BringIntoView takes the grid row instead.

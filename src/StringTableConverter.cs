@@ -78,13 +78,13 @@ namespace Library {
 			if(value is StringTable) {
 
 				if(destinationType == typeof(string)) {
-					o = ((StringTable)value).ToString();
+					o = value.ToString();
 				}
 
 				else if(destinationType == typeof(InstanceDescriptor)) {
 
 					//Get constructor arguments
-					string arg = ((StringTable)value).ToString();
+					string arg = value.ToString();
 					// The designer rebuilds the table by calling the string constructor with this
 					// markup, so that constructor must keep a single string parameter.
 					object[] oo = new object[] { arg };
