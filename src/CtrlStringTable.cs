@@ -68,18 +68,18 @@ namespace Library {
 			int rad = 3;
 
 			// Set up rounded rectangle path
-			GraphicsPath RoundRectange = new GraphicsPath();
-			RoundRectange.StartFigure();
+			GraphicsPath RoundRectangle = new GraphicsPath();
+			RoundRectangle.StartFigure();
 			// Each arc sits in a 6x6 box (rad*2) and sweeps 90 degrees from 180, 270, 0 and then
 			// 90. This gives corners top-left, top-right, bottom-right, bottom-left, joined by
 			// straight edges. Example: a 50x20 control gives r of 49x19, and the top-right box
 			// starts at x=43.
-			RoundRectange.AddArc(r.X,r.Y,rad*2,rad*2,180,90); //corner1
-			RoundRectange.AddArc(r.X+r.Width-(rad*2),r.Y,rad*2,rad*2,270,90); //corner2
-			RoundRectange.AddArc(r.X+r.Width-(rad*2),r.Y+r.Height-(rad*2),rad*2,rad*2,0,90); //corner3
-			RoundRectange.AddArc(r.X,r.Y+r.Height-(rad*2),rad*2,rad*2,90,90);  //corner4
+			RoundRectangle.AddArc(r.X,r.Y,rad*2,rad*2,180,90); //corner1
+			RoundRectangle.AddArc(r.X+r.Width-(rad*2),r.Y,rad*2,rad*2,270,90); //corner2
+			RoundRectangle.AddArc(r.X+r.Width-(rad*2),r.Y+r.Height-(rad*2),rad*2,rad*2,0,90); //corner3
+			RoundRectangle.AddArc(r.X,r.Y+r.Height-(rad*2),rad*2,rad*2,90,90);  //corner4
 			// Adds the left edge from the bottom-left arc back to the start.
-			RoundRectange.CloseFigure();
+			RoundRectangle.CloseFigure();
 
 			// Set up description string
 			string s = "String " + table.Count.ToString();
@@ -90,16 +90,16 @@ namespace Library {
 				Color.FromArgb(96,color),
 				LinearGradientMode.Vertical);
 			// The fill fades from fully transparent at the top to alpha 96 at the bottom.
-			e.Graphics.FillPath(brush,RoundRectange);
+			e.Graphics.FillPath(brush,RoundRectangle);
 			brush.Dispose();
 
 			// Draw border
 			Pen pen = new Pen(Color.FromArgb(192,color));
 			// The border is drawn after the fill, at alpha 192, so it stays visible over the
 			// gradient.
-			e.Graphics.DrawPath(pen,RoundRectange);
+			e.Graphics.DrawPath(pen,RoundRectangle);
 			pen.Dispose();
-			RoundRectange.Dispose();
+			RoundRectangle.Dispose();
 
 			// Text color
 			brush = new SolidBrush(Color.FromKnownColor(KnownColor.ControlText));

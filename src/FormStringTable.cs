@@ -237,11 +237,11 @@ namespace Library
 			// DoEdit then works on SelectedY, not on the row that was hit.
 			int mx = point.X - origin.X;
 			int my = point.Y - origin.Y;
-			int tipx = 0;
-			int tipy = 0;
-			this.GridTable.HitTest ( mx, my, ref tipx, ref tipy );
+			int hitx = 0;
+			int hity = 0;
+			this.GridTable.HitTest ( mx, my, ref hitx, ref hity );
 
-			if ( tipy != 0 )
+			if ( hity != 0 )
 			{
 				this.DoEdit ();
 			}
